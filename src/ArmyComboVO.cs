@@ -1,0 +1,6 @@
+namespace PrivetorLab.Smogon.Common
+{
+	public class ArmyComboVO
+	{
+	}
+}
