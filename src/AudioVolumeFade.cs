@@ -15,6 +15,12 @@ public class AudioVolumeFade
 	public float MusDuckingVolume { get; private set; }
 	public float AmbDuckingVolume { get; private set; }
 
+	/// <summary>
+	/// The newest fade of each event; an older fade stops where it is, so that a resume during a
+	/// fade-out also cancels its pause.
+	/// </summary>
+	Dictionary<string, int> _fadeIds = new Dictionary<string, int>();
+
 	public void Init()
 	{
 		MusDuckingVolume = 1.0f;
@@ -23,8 +29,9 @@ public class AudioVolumeFade
 
 	public IEnumerator FadeOutAndPauseEventCoroutine(string eventName, float fadeTime)
 	{
-		yield return FadeEvent(eventName, 0.0f, fadeTime);
-		if (Fabric.EventManager.Instance != null)
+		int fadeId = NextFade(eventName);
+		yield return FadeEvent(eventName, 0.0f, fadeTime, fadeId);
+		if (_fadeIds[eventName] == fadeId && Fabric.EventManager.Instance != null)
 		{
 			Fabric.EventManager.Instance.PostEvent(eventName, Fabric.EventAction.PauseSound);
 		}
@@ -36,7 +43,7 @@ public class AudioVolumeFade
 		{
 			Fabric.EventManager.Instance.PostEvent(eventName, Fabric.EventAction.UnpauseSound);
 		}
-		yield return FadeEvent(eventName, 1.0f, fadeTime);
+		yield return FadeEvent(eventName, 1.0f, fadeTime, NextFade(eventName));
 	}
 
 	public IEnumerator DuckMusicVolumeCoroutine(float duckAmount, float fadeTime)
@@ -53,7 +60,14 @@ public class AudioVolumeFade
 	/// Each component's fade volume moves by its _volumeStep (per second of game time) and ends
 	/// exactly on the target. Events with no registered components end at once.
 	/// </summary>
-	IEnumerator FadeEvent(string eventName, float target, float fadeTime)
+	int NextFade(string eventName)
+	{
+		int fadeId;
+		_fadeIds.TryGetValue(eventName, out fadeId);
+		return _fadeIds[eventName] = fadeId + 1;
+	}
+
+	IEnumerator FadeEvent(string eventName, float target, float fadeTime, int fadeId)
 	{
 		List<AudioComponentInfo> infoList;
 		if (!AudioComponentInfo.componentInfoByEventNameDict.TryGetValue(eventName, out infoList))
@@ -69,6 +83,10 @@ public class AudioVolumeFade
 		for (float t = 0.0f; t < fadeTime; t += Time.deltaTime)
 		{
 			yield return null;
+			if (_fadeIds[eventName] != fadeId)
+			{
+				yield break;
+			}
 			foreach (AudioComponentInfo info in infoList)
 			{
 				info._fadeVolume += info._volumeStep * Time.deltaTime;

@@ -146,6 +146,12 @@ public class AudioTests : SceneTest
 		Assert.False(music.IsPaused);
 		Engine.Run(1.1f);
 		Assert.Equal(0.8f, music.Volume);
+		Exec(C(Cmd.PauseMusic, "MUS/Home", 0, 1f));
+		Engine.Run(0.3f);
+		Exec(C(Cmd.ResumeMusic, "", 0.5f));
+		Engine.Run(1f);
+		Assert.False(music.IsPaused);
+		Assert.Equal(0.8f, music.Volume);
 
 		Exec(C(Cmd.DuckMusic, "", 0.25f, 0.5f), C(Cmd.DuckAmbience, "", 0.5f, 0.5f));
 		Engine.Run(0.6f);
