@@ -20,5 +20,18 @@ namespace PrivetorUtilities
 				label.text = value == null ? string.Empty : value.ToString();
 			}
 		}
+
+		public static void SetTexture(UITexture tex, string path)
+		{
+			tex.mainTexture = Resources.Load<Texture2D>(path);
+		}
+
+		public static void clearAllChild(Transform parent)
+		{
+			foreach (Transform child in parent)
+			{
+				GameObject.Destroy(child.gameObject);
+			}
+		}
 	}
 }

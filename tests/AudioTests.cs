@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Fabric;
 using PureMVC.Patterns;
@@ -10,11 +9,6 @@ using Param = AudioCommandModel.eAudioCommandParamType;
 
 public class AudioTests : SceneTest
 {
-	public AudioTests()
-	{
-		AudioComponentInfo.componentInfoByEventNameDict.Clear();
-	}
-
 	// Audio as the game starts it, with the loading frame passed.
 	static AudioManager Start()
 	{
@@ -37,22 +31,6 @@ public class AudioTests : SceneTest
 	static void Exec(params AudioCommandModel[] commands)
 	{
 		AudioManager.Commands.ExecuteAudioCommands(commands.ToList());
-	}
-
-	static string Capture(Action act)
-	{
-		TextWriter console = Console.Out;
-		var output = new StringWriter();
-		Console.SetOut(output);
-		try
-		{
-			act();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return output.ToString();
 	}
 
 	// Fabric's lines as "Action event".

@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +16,7 @@ public abstract class SceneTest
 	protected SceneTest()
 	{
 		Engine.Reset();
+		AudioComponentInfo.componentInfoByEventNameDict.Clear();
 	}
 
 	// A component as a scene holds it: inspector fields set before its Awake.
@@ -28,5 +33,60 @@ public abstract class SceneTest
 	protected static T Add<T>(string name) where T : Component
 	{
 		return new GameObject(name).AddComponent<T>();
+	}
+
+	// The game as the scene starts it: the scene prefab instantiated and its first frames run.
+	protected static MainContainer StartGame()
+	{
+		UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Main"));
+		Engine.Step();
+		Engine.Step();
+		return MainContainer._instance;
+	}
+
+	// The notifications with these names that reach the facade from now on.
+	protected static List<INotification> Record(params string[] names)
+	{
+		var recorder = new Recorder(names);
+		ApplicationFacade.Instance.RegisterMediator(recorder);
+		return recorder.seen;
+	}
+
+	class Recorder : Mediator
+	{
+		readonly string[] names;
+		public readonly List<INotification> seen = new List<INotification>();
+
+		public Recorder(string[] names) : base("Recorder " + string.Join(",", names), null)
+		{
+			this.names = names;
+		}
+
+		public override IList<string> ListNotificationInterests()
+		{
+			return new List<string>(names);
+		}
+
+		public override void HandleNotification(INotification notification)
+		{
+			seen.Add(notification);
+		}
+	}
+
+	// What the game logs (and Fabric prints) while it acts.
+	protected static string Capture(Action act)
+	{
+		TextWriter console = Console.Out;
+		var output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			act();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
 	}
 }

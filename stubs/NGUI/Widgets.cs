@@ -88,9 +88,9 @@ public class UIGrid : MonoBehaviour
 		if (!repositionNow) return;
 		repositionNow = false;
 		int i = 0;
-		foreach (Transform t in GetComponentsInChildren<Transform>())
+		foreach (Transform t in transform)
 		{
-			if (t.parent != transform) continue;
+			if (!t.gameObject.activeSelf) continue;
 			int x = maxPerLine > 0 ? i % maxPerLine : i;
 			int y = maxPerLine > 0 ? i / maxPerLine : 0;
 			t.localPosition = new Vector3(x * cellWidth, -y * cellHeight, t.localPosition.z);

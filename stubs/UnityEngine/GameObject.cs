@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.GameObject, Transform): a scene of live objects where
 // "active" means active in the hierarchy. Transforms have position and scale, no rotation.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -175,7 +176,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component
+	public class Transform : Component, IEnumerable
 	{
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
@@ -192,6 +193,12 @@ namespace UnityEngine
 				SetParent(value);
 				gameObject.Refresh();
 			}
+		}
+
+		// The children, as they are when the loop starts.
+		public IEnumerator GetEnumerator()
+		{
+			return children.ToArray().GetEnumerator();
 		}
 
 		internal void SetParent(Transform value)

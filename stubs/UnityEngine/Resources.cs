@@ -186,7 +186,7 @@ namespace UnityEngine
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				if (a.IsDynamic) continue;
-				foreach (Type t in a.GetExportedTypes())
+				foreach (Type t in a.GetTypes())
 				{
 					if (t.FullName == name || (t.Name == name && found == null && typeof(Object).IsAssignableFrom(t))) found = t;
 				}

@@ -1,0 +1,5 @@
+public class QuestRewardNewVO
+{
+	public string name;
+	public int amount;
+}

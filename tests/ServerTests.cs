@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using PureMVC.Interfaces;
+using Xunit;
+
+public class ServerTests : SceneTest, IDisposable
+{
+	readonly GameServer server;
+
+	public ServerTests()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		server = new GameServer(port);
+		ApplicationVO.apiServer = "http://127.0.0.1:" + port + "/";
+		StartGame();
+	}
+
+	public void Dispose()
+	{
+		server.Dispose();
+	}
+
+	// Frames run, in real time as well, until the server's answer has been handled.
+	static object Answer(List<INotification> seen, Action request)
+	{
+		request();
+		for (int i = 0; i < 400 && seen.Count == 0; i++)
+		{
+			UnityEngine.Engine.Step();
+			Thread.Sleep(2);
+		}
+		return seen.Count == 0 ? null : seen[0].Body;
+	}
+
+	static T Proxy<T>(string name) where T : class
+	{
+		return ApplicationFacade.Instance.RetrieveProxy(name) as T;
+	}
+
+	[Fact]
+	public void CardDetailComesBackAsTheServerComputesItForThePlayer()
+	{
+		var detail = (CardDetailVO)Answer(Record("getCardDetailOk"), () => Proxy<CardProxy>("CardProxy").GetCardDetail(1002));
+
+		Assert.Equal(new[] { 1002, 5, 880, 370, 2 }, new[] { detail.detail.id, detail.detail.level, detail.detail.HP, detail.detail.ATK, detail.detail.star });
+	}
+
+	[Fact]
+	public void GachaRetryDrawsACardFromThePool()
+	{
+		var card = (DeckItemVO)Answer(Record("showCardBrowserfromGacha"), () => Proxy<GachaProxy>("GachaProxy").DoGachaRetry());
+
+		Assert.Contains(card.id, new[] { 1002, 2001, 91005 });
+		Assert.Equal(1, card.level);
+	}
+
+	[Fact]
+	public void EnhanceCardsAreThePlayersCardsOutsideTheDeck()
+	{
+		var cards = (DeckItemVO[])Answer(Record("getEnhanceCardsOk"), () => Proxy<MergeProxy>("MergeProxy").GetEnhanceCards());
+
+		Assert.Equal(new[] { 1002, 91005 }, Array.ConvertAll(cards, c => c.id));
+	}
+
+	[Fact]
+	public void AFailedRequestIsLoggedAndSendsNothing()
+	{
+		List<INotification> seen = Record("getCardDetailOk");
+		string log = Capture(() => Answer(seen, () => Proxy<CardProxy>("CardProxy").GetCardDetail(4242)));
+		server.Dispose();
+		log += Capture(() => Answer(seen, () => Proxy<CardProxy>("CardProxy").GetCardDetail(1001)));
+
+		Assert.Empty(seen);
+		Assert.Equal(2, log.Split("Error: Server request").Length - 1);
+	}
+}
