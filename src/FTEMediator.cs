@@ -1,0 +1,7 @@
+public class FTEMediator
+{
+	/// <summary>
+	/// True while a tutorial screen is shown.
+	/// </summary>
+	public static bool bIsInFTEScreen;
+}

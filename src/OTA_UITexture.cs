@@ -1,0 +1,7 @@
+public class OTA_UITexture : UITexture
+{
+	public void SetComboIcon(string skill)
+	{
+		mainTexture = TextureManager.Instance.GetCombo(skill);
+	}
+}
