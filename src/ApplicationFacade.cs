@@ -1,3 +1,4 @@
+using UnityEngine;
 using PureMVC.Patterns;
 
 public class ApplicationFacade : Facade
@@ -17,7 +18,12 @@ public class ApplicationFacade : Facade
 		facade.RegisterProxy(new CardProxy());
 		facade.RegisterProxy(new GachaProxy());
 		facade.RegisterProxy(new MergeProxy());
+		facade.RegisterProxy(new FTEProxy());
 		facade.RegisterMediator(new MainMediator(main));
 		facade.RegisterMediator(new AchievementMediator(null));
+
+		GameObject browser = Object.Instantiate(Resources.Load("Prefabs/CardBrowser/CardBrowser")) as GameObject;
+		browser.transform.parent = main.RootPanel.transform;
+		facade.RegisterMediator(new CardBrowserMediator(browser.GetComponent<CardBrowser>()));
 	}
 }

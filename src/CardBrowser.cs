@@ -210,7 +210,7 @@ public class CardBrowser : MonoBehaviour
 		CardSkillComboIconsSetted = true;
 	}
 	
-	public void SetContent(DeckItemVO vo, bool bAnim)
+	public void SetContent(DeckItemVO vo, bool bAnim = true)
 	{
 
 		

@@ -52,6 +52,7 @@ public class CardBrowserMediator : ModuleMediator
 	{
 		MainContainer.SetBackground("Bg/bg_deck");
 		MainContainer.HideSideBar();
+		SwitchMenu();
 	}
 
 	public override void OnModuleSwitchedOut()

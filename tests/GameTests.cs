@@ -92,7 +92,7 @@ public class GameTests : SceneTest
 		vo.achievements.Add(new AchievementVO.Achievement { name = "First win", icon = "first_win" });
 		vo.achievements.Add(new AchievementVO.Achievement { name = "Collector", icon = "collector" });
 
-		ApplicationFacade.Instance.SendNotification("module_achievement", vo);
+		Send("module_achievement", vo);
 
 		AchievementView view = GameObject.Find("AchievementView").GetComponent<AchievementView>();
 		Assert.Equal(main.RootPanel.transform, view.transform.parent);
@@ -105,12 +105,12 @@ public class GameTests : SceneTest
 		Assert.Equal("bg_deck", main.background.mainTexture.name);
 		Texture icon = icons[0].mainTexture;
 
-		ApplicationFacade.Instance.SendNotification("menu_option_go_home");
+		Send("menu_option_go_home");
 
 		Assert.True(view == null);
 		Assert.Null(icons[0].mainTexture);
 		Assert.NotSame(icon, AssetPool.Instance.Get(AssetPoolId.ACHIEVEMENT_ICON, "Achievement/first_win"));
-		ApplicationFacade.Instance.SendNotification("module_achievement", vo);
+		Send("module_achievement", vo);
 		AchievementView again = GameObject.Find("AchievementView").GetComponent<AchievementView>();
 		Assert.NotSame(view, again);
 		Assert.Equal(2, again.grid.GetComponentsInChildren<UILabel>().Length);

@@ -44,6 +44,16 @@ public abstract class SceneTest
 		return MainContainer._instance;
 	}
 
+	protected static void Send(string name, object body = null)
+	{
+		ApplicationFacade.Instance.SendNotification(name, body);
+	}
+
+	protected static CardBrowser Browser
+	{
+		get { return ((CardBrowserMediator)ApplicationFacade.Instance.RetrieveMediator("CardBrowserMediator")).innerView; }
+	}
+
 	// The notifications with these names that reach the facade from now on.
 	protected static List<INotification> Record(params string[] names)
 	{

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using PureMVC.Interfaces;
+using UnityEngine;
 using Xunit;
 
 public class ServerTests : SceneTest, IDisposable
@@ -46,9 +48,49 @@ public class ServerTests : SceneTest, IDisposable
 	[Fact]
 	public void CardDetailComesBackAsTheServerComputesItForThePlayer()
 	{
+		Send("showCardBrowserFromCardReward", "1001");
+
 		var detail = (CardDetailVO)Answer(Record("getCardDetailOk"), () => Proxy<CardProxy>("CardProxy").GetCardDetail(1002));
 
 		Assert.Equal(new[] { 1002, 5, 880, 370, 2 }, new[] { detail.detail.id, detail.detail.level, detail.detail.HP, detail.detail.ATK, detail.detail.star });
+		Assert.Equal("880", Browser.lb_hp.text);
+	}
+
+	[Fact]
+	public void MergeAndGachaMenuOptionsGoThroughTheServer()
+	{
+		List<INotification> prepared = Record("enhanceCardPrepare");
+		Send("menu_option_merge_with_hero");
+		Assert.Empty(prepared);
+		Send("showCardBrowserFromCardReward", "1001");
+
+		var cards = (DeckItemVO[])Answer(Record("getEnhanceCardsOk"), () => Send("menu_option_merge_with_hero"));
+		var drawn = (DeckItemVO)Answer(Record("showCardBrowserfromGacha"), () => Send("menu_option_gacha_try_again"));
+
+		Assert.Equal(1001, ((DeckItemVO)prepared.Single().Body).id);
+		Assert.Equal(2, cards.Length);
+		Assert.Equal(DataStr.getString("card.name." + drawn.id), Browser.lb_name.text);
+	}
+
+	[Fact]
+	public void AComboListItemShowsItsMembersAndATapShowsThatCardsDetailInTheBrowser()
+	{
+		Send("showCardBrowserFromCardReward", "2001");
+		var item = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/CardBrowser/CardComboListItem")) as GameObject).GetComponent<CardComboListItem>();
+		item.transform.parent = Browser.transform;
+		ComboItemVO combo = DeckProxy.GetComboListByCardID(1001)[0];
+
+		item.setContent(combo);
+		item.setContent(combo);
+
+		Card[] cards = item.cardList.transform.GetComponentsInChildren<Card>();
+		Assert.Equal(new[] { "Vanguard", "Knight and Archer: attack +10%." }, new[] { item.comboName.text, item.comboEffect.text });
+		Assert.Equal("601", item.comboIcon.material.mainTexture.name);
+		Assert.Equal(new[] { 1001, 1002 }, cards.Select(c => c.mData.id));
+		Assert.All(cards, c => Assert.False(c.go_starlist.activeSelf || c.GetComponent<BoxCollider>() == null || c.GetComponent<UIDragPanelContents>() == null));
+		Assert.Equal(140f, item.sp_bg.transform.localScale.y);
+		Answer(Record("getCardDetailOk"), () => UICamera.Click(cards[1].gameObject));
+		Assert.Equal(new[] { "Archer", "Lv.5" }, new[] { Browser.lb_name.text, Browser.lb_lv.text });
 	}
 
 	[Fact]
