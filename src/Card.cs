@@ -39,4 +39,12 @@ public class Card : MonoBehaviour
 			clickHandler(this, new SimpleEventArgs(mData));
 		}
 	}
+
+	/// <summary>
+	/// Shows an army card's art. The other arguments are unused here: callers pass null, false, false.
+	/// </summary>
+	public void SetContent(ArmyCardVO vo, object unused, bool unusedA, bool unusedB)
+	{
+		setSmallCardId(vo.id, true);
+	}
 }

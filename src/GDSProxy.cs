@@ -33,4 +33,21 @@ public class GDSProxy : ScriptableObject
 	{
 		return cards.Find(c => c.id == id);
 	}
+
+	public List<ResVersion> resVersions;
+
+	public class ResVersion
+	{
+		public string id;
+		public int version;
+	}
+
+	/// <summary>
+	/// The version of a downloadable resource (a boss's art); 0 for one not listed.
+	/// </summary>
+	public int GetOTAResVersion(string resId)
+	{
+		ResVersion found = resVersions.Find(r => r.id == resId);
+		return found == null ? 0 : found.version;
+	}
 }
