@@ -2,17 +2,24 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The game's data (cards and combos), read once from Resources/Data/GDS.
+/// The game's data (cards, combos and downloadable resources' versions), read once from Resources/Data/GDS.
 /// </summary>
 public class GDSProxy : ScriptableObject
 {
 	public List<DeckItemVO> cards;
 	public List<Combo> combos;
+	public List<ResVersion> resVersions;
 
 	public class Combo
 	{
 		public int skill;
 		public int[] cards;
+	}
+
+	public class ResVersion
+	{
+		public string id;
+		public int version;
 	}
 
 	static GDSProxy instance;
@@ -32,14 +39,6 @@ public class GDSProxy : ScriptableObject
 	public DeckItemVO gds_GetDeckItemVO(int id)
 	{
 		return cards.Find(c => c.id == id);
-	}
-
-	public List<ResVersion> resVersions;
-
-	public class ResVersion
-	{
-		public string id;
-		public int version;
 	}
 
 	/// <summary>
