@@ -25,7 +25,14 @@ public class UIWidget : MonoBehaviour
 
 	internal override string Describe()
 	{
-		return color.r == 1 && color.g == 1 && color.b == 1 && color.a == 1 ? null : color.ToString();
+		return Show(null);
+	}
+
+	// What the widget shows, followed by its colour when that is not white.
+	internal string Show(string what)
+	{
+		string tint = color.r == 1 && color.g == 1 && color.b == 1 && color.a == 1 ? null : color.ToString();
+		return what == null ? tint : tint == null ? what : what + " " + tint;
 	}
 }
 
@@ -35,7 +42,7 @@ public class UILabel : UIWidget
 
 	internal override string Describe()
 	{
-		return "\"" + text + "\"" + (base.Describe() == null ? "" : " " + base.Describe());
+		return Show("\"" + text + "\"");
 	}
 }
 
@@ -53,7 +60,7 @@ public class UITexture : UIWidget
 
 	internal override string Describe()
 	{
-		return mainTexture == null ? base.Describe() : "[" + mainTexture.name + "]" + (base.Describe() == null ? "" : " " + base.Describe());
+		return Show(mainTexture == null ? null : "[" + mainTexture.name + "]");
 	}
 }
 

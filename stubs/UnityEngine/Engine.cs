@@ -103,10 +103,14 @@ namespace UnityEngine
 			if (b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Send(b, "OnEnable");
 		}
 
-		internal static void Forget(Component c)
+		// A component's end: OnDestroy if it woke, its coroutines and invokes dropped.
+		internal static void Release(Component c)
 		{
+			Behaviour b = c as Behaviour;
+			if (b != null && b.awoken) Send(b, "OnDestroy");
 			routines.RemoveAll(r => r.owner == c);
 			calls.RemoveAll(x => x.target == c);
+			c.destroyed = true;
 		}
 
 		internal static void Send(Behaviour b, string message)

@@ -133,10 +133,7 @@ namespace UnityEngine
 			foreach (Transform t in transform.children.ToArray()) t.gameObject.DestroyTree();
 			foreach (Component c in components.ToArray())
 			{
-				Behaviour b = c as Behaviour;
-				if (b != null && b.awoken) Engine.Send(b, "OnDestroy");
-				Engine.Forget(c);
-				c.destroyed = true;
+				Engine.Release(c);
 			}
 			transform.SetParent(null);
 			Engine.roots.Remove(this);

@@ -131,10 +131,8 @@ namespace UnityEngine
 			{
 				Behaviour b = c as Behaviour;
 				if (b != null && b.enabled && c.gameObject.activeInHierarchy) Engine.Send(b, "OnDisable");
-				if (b != null && b.awoken) Engine.Send(b, "OnDestroy");
-				Engine.Forget(c);
+				Engine.Release(c);
 				c.gameObject.components.Remove(c);
-				c.destroyed = true;
 			}
 		}
 
