@@ -29,27 +29,35 @@ static class Program
 			{
 				string[] words = line.Trim().Split(new[] { ' ' }, 2);
 				string rest = words.Length > 1 ? words[1] : null;
-				switch (words[0])
+				// As Unity does with a script's exception: log it and go on.
+				try
 				{
-					case "send":
-						string[] note = rest.Split(new[] { ' ' }, 2);
-						ApplicationFacade.Instance.SendNotification(note[0], note.Length > 1 ? note[1] : null);
-						break;
-					case "click":
-						GameObject target = GameObject.Find(rest);
-						if (target == null || !UICamera.Click(target)) Console.WriteLine("No touch on " + rest);
-						break;
-					case "wait":
-						Wait(float.Parse(rest, CultureInfo.InvariantCulture));
-						break;
-					case "screen":
-						Console.Write(Engine.Draw());
-						break;
-					case "":
-						break;
-					default:
-						Console.WriteLine("Unknown command: " + line);
-						break;
+					switch (words[0])
+					{
+						case "send":
+							string[] note = rest.Split(new[] { ' ' }, 2);
+							ApplicationFacade.Instance.SendNotification(note[0], note.Length > 1 ? note[1] : null);
+							break;
+						case "click":
+							GameObject target = GameObject.Find(rest);
+							if (target == null || !UICamera.Click(target)) Console.WriteLine("No touch on " + rest);
+							break;
+						case "wait":
+							Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+							break;
+						case "screen":
+							Console.Write(Engine.Draw());
+							break;
+						case "":
+							break;
+						default:
+							Console.WriteLine("Unknown command: " + line);
+							break;
+					}
+				}
+				catch (Exception e)
+				{
+					Debug.LogError(e);
 				}
 				Wait(Time.deltaTime);
 			}

@@ -16,8 +16,8 @@ public class AudioVolumeFade
 	public float AmbDuckingVolume { get; private set; }
 
 	/// <summary>
-	/// The newest fade of each event; an older fade stops where it is, so that a resume during a
-	/// fade-out also cancels its pause.
+	/// The newest fade of each event, and the newest ducking of music and of ambience; an older one
+	/// stops where it is, so that a resume during a fade-out also cancels its pause.
 	/// </summary>
 	Dictionary<string, int> _fadeIds = new Dictionary<string, int>();
 
@@ -48,18 +48,14 @@ public class AudioVolumeFade
 
 	public IEnumerator DuckMusicVolumeCoroutine(float duckAmount, float fadeTime)
 	{
-		return Ramp(MusDuckingVolume, duckAmount, fadeTime, v => MusDuckingVolume = v);
+		return Ramp("MUS ducking", MusDuckingVolume, duckAmount, fadeTime, v => MusDuckingVolume = v);
 	}
 
 	public IEnumerator DuckAmbienceVolumeCoroutine(float duckAmount, float fadeTime)
 	{
-		return Ramp(AmbDuckingVolume, duckAmount, fadeTime, v => AmbDuckingVolume = v);
+		return Ramp("AMB ducking", AmbDuckingVolume, duckAmount, fadeTime, v => AmbDuckingVolume = v);
 	}
 
-	/// <summary>
-	/// Each component's fade volume moves by its _volumeStep (per second of game time) and ends
-	/// exactly on the target. Events with no registered components end at once.
-	/// </summary>
 	int NextFade(string eventName)
 	{
 		int fadeId;
@@ -67,6 +63,10 @@ public class AudioVolumeFade
 		return _fadeIds[eventName] = fadeId + 1;
 	}
 
+	/// <summary>
+	/// Each component's fade volume moves by its _volumeStep (per second of game time) and ends
+	/// exactly on the target. Events with no registered components end at once.
+	/// </summary>
 	IEnumerator FadeEvent(string eventName, float target, float fadeTime, int fadeId)
 	{
 		List<AudioComponentInfo> infoList;
@@ -101,11 +101,16 @@ public class AudioVolumeFade
 	}
 
 	// Moves a value evenly from 'from' to 'to' over the time, ending exactly on 'to'.
-	IEnumerator Ramp(float from, float to, float fadeTime, Action<float> apply)
+	IEnumerator Ramp(string key, float from, float to, float fadeTime, Action<float> apply)
 	{
+		int fadeId = NextFade(key);
 		for (float t = 0.0f; t < fadeTime; t += Time.deltaTime)
 		{
 			yield return null;
+			if (_fadeIds[key] != fadeId)
+			{
+				yield break;
+			}
 			apply(from + (to - from) * Mathf.Clamp01((t + Time.deltaTime) / fadeTime));
 		}
 		apply(to);

@@ -141,6 +141,18 @@ public class AudioTests : SceneTest
 	}
 
 	[Fact]
+	public void AnUnduckDuringALongerDuckEndsAtFullVolume()
+	{
+		Start();
+		Exec(C(Cmd.DuckMusic, "", 0.2f, 1f), C(Cmd.DuckAmbience, "", 0.2f, 1f));
+		Engine.Run(0.2f);
+		Exec(C(Cmd.UnDuckMusic, "", 0.2f), C(Cmd.UnDuckAmbience, "", 0.2f));
+		Engine.Run(1.2f);
+		Assert.Equal(new[] { 1f, 1f }, new[] { AudioManager.VolumeFade.MusDuckingVolume, AudioManager.VolumeFade.AmbDuckingVolume });
+		Assert.Equal(1f, Sound("AMB/Home").Volume);
+	}
+
+	[Fact]
 	public void QuestStagesPickTheirMusicAmbienceAndFootsteps()
 	{
 		AudioManager audio = Start();

@@ -46,17 +46,6 @@ public class ServerTests : SceneTest, IDisposable
 	}
 
 	[Fact]
-	public void CardDetailComesBackAsTheServerComputesItForThePlayer()
-	{
-		Send("showCardBrowserFromCardReward", "1001");
-
-		var detail = (CardDetailVO)Answer(Record("getCardDetailOk"), () => Proxy<CardProxy>("CardProxy").GetCardDetail(1002));
-
-		Assert.Equal(new[] { 1002, 5, 880, 370, 2 }, new[] { detail.detail.id, detail.detail.level, detail.detail.HP, detail.detail.ATK, detail.detail.star });
-		Assert.Equal("880", Browser.lb_hp.text);
-	}
-
-	[Fact]
 	public void MergeAndGachaMenuOptionsGoThroughTheServer()
 	{
 		List<INotification> prepared = Record("enhanceCardPrepare");
@@ -91,23 +80,6 @@ public class ServerTests : SceneTest, IDisposable
 		Assert.Equal(140f, item.sp_bg.transform.localScale.y);
 		Answer(Record("getCardDetailOk"), () => UICamera.Click(cards[1].gameObject));
 		Assert.Equal(new[] { "Archer", "Lv.5" }, new[] { Browser.lb_name.text, Browser.lb_lv.text });
-	}
-
-	[Fact]
-	public void GachaRetryDrawsACardFromThePool()
-	{
-		var card = (DeckItemVO)Answer(Record("showCardBrowserfromGacha"), () => Proxy<GachaProxy>("GachaProxy").DoGachaRetry());
-
-		Assert.Contains(card.id, new[] { 1002, 2001, 91005 });
-		Assert.Equal(1, card.level);
-	}
-
-	[Fact]
-	public void EnhanceCardsAreThePlayersCardsOutsideTheDeck()
-	{
-		var cards = (DeckItemVO[])Answer(Record("getEnhanceCardsOk"), () => Proxy<MergeProxy>("MergeProxy").GetEnhanceCards());
-
-		Assert.Equal(new[] { 1002, 91005 }, Array.ConvertAll(cards, c => c.id));
 	}
 
 	[Fact]

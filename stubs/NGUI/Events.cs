@@ -46,11 +46,6 @@ public class UIButtonMessage : MonoBehaviour
 	public enum Trigger
 	{
 		OnClick,
-		OnMouseOver,
-		OnMouseOut,
-		OnPress,
-		OnRelease,
-		OnDoubleClick,
 	}
 
 	public GameObject target;
@@ -59,7 +54,7 @@ public class UIButtonMessage : MonoBehaviour
 
 	void OnClick()
 	{
-		if (!enabled || trigger != Trigger.OnClick || string.IsNullOrEmpty(functionName)) return;
+		if (!enabled || string.IsNullOrEmpty(functionName)) return;
 		(target != null ? target : gameObject).SendMessage(functionName, gameObject);
 	}
 }

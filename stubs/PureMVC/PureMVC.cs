@@ -13,7 +13,6 @@ namespace PureMVC.Interfaces
 	public interface IProxy
 	{
 		string ProxyName { get; }
-		void OnRegister();
 	}
 
 	public interface IMediator
@@ -68,7 +67,6 @@ namespace PureMVC.Patterns
 		public void RegisterProxy(IProxy proxy)
 		{
 			proxies[proxy.ProxyName] = proxy;
-			proxy.OnRegister();
 		}
 
 		public IProxy RetrieveProxy(string proxyName)
@@ -121,10 +119,6 @@ namespace PureMVC.Patterns
 		}
 
 		public string ProxyName { get; private set; }
-
-		public virtual void OnRegister()
-		{
-		}
 	}
 
 	public class Mediator : Notifier, IMediator

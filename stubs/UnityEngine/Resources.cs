@@ -131,14 +131,12 @@ namespace UnityEngine
 			if (t == typeof(bool)) return v.GetBoolean();
 			if (t.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString()) : Enum.ToObject(t, v.GetInt32());
 			if (t.IsPrimitive) return Convert.ChangeType(v.GetDouble(), t);
-			if (t == typeof(Vector3) || t == typeof(Vector4) || t == typeof(Color) || t == typeof(Vector2))
+			if (t == typeof(Vector3) || t == typeof(Color))
 			{
 				var n = new List<float>();
 				foreach (JsonElement x in v.EnumerateArray()) n.Add(x.GetSingle());
 				while (n.Count < 4) n.Add(t == typeof(Color) ? 1 : 0);
 				if (t == typeof(Vector3)) return new Vector3(n[0], n[1], n[2]);
-				if (t == typeof(Vector4)) return new Vector4(n[0], n[1], n[2], n[3]);
-				if (t == typeof(Vector2)) return new Vector2 { x = n[0], y = n[1] };
 				return new Color(n[0], n[1], n[2], n[3]);
 			}
 			if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
