@@ -4,26 +4,12 @@ using UnityEngine;
 /// <summary>
 /// Measures the frame rate and runs timeouts; made on first use and kept for the whole game.
 /// </summary>
-public class FPSDisplay : MonoBehaviour
+public class FPSDisplay : PersistentSingleton< FPSDisplay >
 {
 	public delegate void TimeoutDelegate();
 
-	static FPSDisplay instance;
 	float fps;
 	List<KeyValuePair<float, TimeoutDelegate>> timeouts = new List<KeyValuePair<float, TimeoutDelegate>>();
-
-	static FPSDisplay Instance
-	{
-		get
-		{
-			if (instance == null)
-			{
-				instance = new GameObject("FPSDisplay").AddComponent<FPSDisplay>();
-				DontDestroyOnLoad(instance.gameObject);
-			}
-			return instance;
-		}
-	}
 
 	public static float currentFps
 	{
@@ -38,8 +24,9 @@ public class FPSDisplay : MonoBehaviour
 		Instance.timeouts.Add(new KeyValuePair<float, TimeoutDelegate>(delayMs / 1000f, callback));
 	}
 
-	void Awake()
+	public override void Awake()
 	{
+		base.Awake();
 		fps = 1f / Time.deltaTime;
 	}
 
