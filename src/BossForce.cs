@@ -303,6 +303,7 @@ public class BossForce : BaseForce
 		UpdateHP(skill.skillDetail.HP);
 		
 		Invoke("HideEffectBG", showEffectTime);
+		OnUseSkillEnd();
 	}
 
 	public override void UseSkill(PkSkill skill)

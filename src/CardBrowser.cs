@@ -306,6 +306,7 @@ public class CardBrowser : MonoBehaviour
 		
 		Vector3 aniLocalPos = animNode.transform.localPosition;
 		aniLocalPos.z = -10;
+		animNode.transform.localPosition = aniLocalPos;
 
 		// Started by name so that StopCoroutine("Card_Stats_FTE") in ShowComboDetail can cancel
 		// it.

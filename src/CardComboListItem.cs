@@ -13,6 +13,7 @@ public class CardComboListItem : MonoBehaviour
 	public Card cardPrefab;
 	public GameObject cardList;
 	List<Card> cards = new List<Card>();
+	Material iconMaterial;
 
 	public void setContent(ComboItemVO combo)
 	{
@@ -27,8 +28,13 @@ public class CardComboListItem : MonoBehaviour
 		
 		Shader shader = Shader.Find("Unlit/Transparent Colored");
 		// A new material is made on every call, so reusing the item does not change the texture
-		// shown by other items.
-		comboIcon.material = new Material(shader);
+		// shown by other items; the one made by the previous call is destroyed.
+		if (iconMaterial != null)
+		{
+			Destroy(iconMaterial);
+		}
+		iconMaterial = new Material(shader);
+		comboIcon.material = iconMaterial;
 		comboIcon.material.mainTexture = t;
 		
 		comboIcon.pivot = UIWidget.Pivot.Center;

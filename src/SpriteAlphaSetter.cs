@@ -17,11 +17,10 @@ public class SpriteAlphaSetter : MonoBehaviour
     {
         foreach (var sprite in BaseSpriteList)
         {
-            // Stops at the first sprite already at Alpha, so sprites after it are not updated this
-            // frame.
+            // A sprite already at Alpha is skipped; the sprites after it are still updated.
             if (Mathf.Abs(Alpha - sprite.color.a) < float.Epsilon)
             {
-                return;
+                continue;
             }
             Color c = sprite.color;
             c.a = Alpha;

@@ -93,6 +93,7 @@ public class BattleTests : SceneTest
 		var ends = new List<string>();
 		boss.attackEndHandler += (sender, e) => ends.Add("attack");
 		boss.defendEndrHandler += (sender, e) => ends.Add("defend");
+		boss.useSkillEndHandler += (sender, e) => ends.Add("skill");
 
 		boss.SetContent(Battle(7001, 9001, 600, 1200));
 		Assert.Equal(new[] { "Stone Golem", "600", "12", "7001_2" }, new[] { boss.lb_bossName.text, boss.lb_bossHP.text, boss.lb_bossLv.text, boss.ota_boss.mainTexture.name });
@@ -131,6 +132,7 @@ public class BattleTests : SceneTest
 		Assert.Equal("900", boss.lb_bossHP.text);
 		Assert.Equal(0.75f, boss.slider_hp.sliderValue);
 		Assert.True(army.ani_effect.IsPlaying("Use_CutHP") && army.ani_buff.IsPlaying("Use_Debuff"));
+		Assert.Equal(new[] { "attack", "defend", "skill", "skill" }, ends);
 
 		log = Capture(() =>
 		{

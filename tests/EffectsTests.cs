@@ -90,7 +90,7 @@ public class EffectsTests : SceneTest
 	}
 
 	[Fact]
-	public void SpriteAlphaSetterStopsAtTheFirstSpriteAlreadyAtItsAlpha()
+	public void SpriteAlphaSetterAppliesItsAlphaToEveryListedSprite()
 	{
 		var sprites = new List<tk2dBaseSprite> { Add<tk2dBaseSprite>("A"), Add<tk2dBaseSprite>("B"), Add<tk2dBaseSprite>("C") };
 		sprites[1].color = new Color(1, 1, 1, 0.4f);
@@ -101,7 +101,7 @@ public class EffectsTests : SceneTest
 		});
 
 		Engine.Step();
-		Assert.Equal(new[] { 0.4f, 0.4f, 1f }, sprites.ConvertAll(s => s.color.a));
+		Assert.Equal(new[] { 0.4f, 0.4f, 0.4f }, sprites.ConvertAll(s => s.color.a));
 		Assert.NotNull(setter.GetComponent<tk2dBaseSprite>());
 	}
 
