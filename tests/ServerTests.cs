@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -28,16 +30,33 @@ public class ServerTests : SceneTest, IDisposable
 		server.Dispose();
 	}
 
-	// Frames run, in real time as well, until the server's answer has been handled.
+	// Frames run, in real time as well, until the request is done or ten seconds have passed.
+	static void Until(Func<bool> done)
+	{
+		for (var clock = Stopwatch.StartNew(); !done() && clock.ElapsedMilliseconds < 10000; Thread.Sleep(2))
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
 	static object Answer(List<INotification> seen, Action request)
 	{
 		request();
-		for (int i = 0; i < 400 && seen.Count == 0; i++)
-		{
-			UnityEngine.Engine.Step();
-			Thread.Sleep(2);
-		}
+		Until(() => seen.Count > 0);
 		return seen.Count == 0 ? null : seen[0].Body;
+	}
+
+	// What the game logs until it has logged the request's failure.
+	static string Failure(Action request)
+	{
+		var log = new StringWriter();
+		Capture(() =>
+		{
+			Console.SetOut(log);
+			request();
+			Until(() => log.ToString().Contains("Error: Server request"));
+		});
+		return log.ToString();
 	}
 
 	static T Proxy<T>(string name) where T : class
@@ -86,9 +105,9 @@ public class ServerTests : SceneTest, IDisposable
 	public void AFailedRequestIsLoggedAndSendsNothing()
 	{
 		List<INotification> seen = Record("getCardDetailOk");
-		string log = Capture(() => Answer(seen, () => Proxy<CardProxy>("CardProxy").GetCardDetail(4242)));
+		string log = Failure(() => Proxy<CardProxy>("CardProxy").GetCardDetail(4242));
 		server.Dispose();
-		log += Capture(() => Answer(seen, () => Proxy<CardProxy>("CardProxy").GetCardDetail(1001)));
+		log += Failure(() => Proxy<CardProxy>("CardProxy").GetCardDetail(1001));
 
 		Assert.Empty(seen);
 		Assert.Equal(2, log.Split("Error: Server request").Length - 1);
