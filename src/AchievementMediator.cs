@@ -37,13 +37,13 @@ public class AchievementMediator : GameModuleMediator {
 				float posz = obj.transform.localPosition.z;
 				obj.transform.parent = MainContainer._instance.RootPanel.transform;
 				obj.transform.localPosition = new Vector3(0, 0, posz);
-				obj.transform.localScale = new Vector3(1, 1, 1);
+				obj.transform.localScale = Vector3.one;
 
 				AchievementView view = obj.GetComponent<AchievementView>();
 				ViewComponent = view;
 				bIsShowing = true;
 			}
-			return  ViewComponent != null ?ViewComponent as AchievementView : null;
+			return ViewComponent as AchievementView;
 		}
 	}
 
@@ -70,8 +70,7 @@ public class AchievementMediator : GameModuleMediator {
             {
 				data = notification.Body as AchievementVO;
 				// Reading the property here builds the view if it is not already open.
-				AchievementView temp = AchievementViewObj;
-				if(temp != null)
+				if(AchievementViewObj != null)
 				{
 					AchievementViewObj.SetContent(data);
 					Push(false);
@@ -82,8 +81,7 @@ public class AchievementMediator : GameModuleMediator {
             {
                 if (bIsShowing)
                 {
-					AchievementView temp = AchievementViewObj;
-					if(temp != null)
+					if(AchievementViewObj != null)
 					{
 						OnClose ();
 					}
@@ -109,8 +107,7 @@ public class AchievementMediator : GameModuleMediator {
 		AchievementViewObj.ReleaseItems ();
 		AchievementViewObj.Clear ();
 		AssetPool.Instance.Release (AssetPoolId.ACHIEVEMENT_ICON);
-		AchievementView temp = AchievementViewObj;
-        Object.DestroyImmediate(temp.gameObject);
+        Object.DestroyImmediate(AchievementViewObj.gameObject);
         ViewComponent = null;
         // Dropping the prefab reference lets UnloadUnusedAssets below free it.
         ViewPrefab = null;
@@ -118,6 +115,4 @@ public class AchievementMediator : GameModuleMediator {
         // Cleared last so the next request builds a fresh view.
         bIsShowing = false;
     }
-
-	static Dictionary<string,int> ij;
 }
