@@ -495,16 +495,11 @@ public class AudioManager : PersistentSingleton< AudioManager >
     {
     	// Give a little time for new AMB to start playing (wth overlap) before unloading old AMB prefab
 
-		char[] characters = prefabName.ToCharArray();
-		// Captured as a local so the delayed unload still targets the old prefab even after
-		// currentAmbPrefab changes.
-		string prefabNameCopy = new string(characters);
-
 		// 2 seconds is required in case we have a longer / longest vocal sample to play out
         yield return new WaitForSeconds(2.0f);
 
-        LogDebugInfo(string.Format("UnLoading audio prefab {0}", prefabNameCopy ));
-        UnloadAudioPrefab(prefabNameCopy);
+        LogDebugInfo(string.Format("UnLoading audio prefab {0}", prefabName ));
+        UnloadAudioPrefab(prefabName);
     }
 
     public void PlayQuestAdvanceSfx()

@@ -23,7 +23,6 @@ public class Dissolve : MonoBehaviour
             // Assigning the loaded asset makes the renderer take its own instance, so the shared
             // asset is not driven directly.
             renderer.material = dissolveMat;
-            Shader xx = renderer.material.shader;
             AmoutId = Shader.PropertyToID("_Amount");
             // With pingPong the value rises 0 to 1 over DuritionTime seconds, then falls back, so
             // one full cycle takes twice DuritionTime.
