@@ -99,14 +99,14 @@ public class CardBrowser : MonoBehaviour
 		card = Instantiate(cardPrefab) as CardSimple;
 		card.transform.parent = go_leftPanel.transform;
 		card.transform.localPosition = new Vector3(0, 0, -1);
-		card.transform.localScale = new Vector3(1, 1, 1);
+		card.transform.localScale = Vector3.one;
 		
 		card.GetComponentInChildren<UIClicker>().singleClickHandler += OnCardClick;
 		
 		card_ml = Instantiate(cardPrefab_ml) as CardMultiLayer;
 		card_ml.transform.parent = go_leftPanel.transform;
 		card_ml.transform.localPosition = new Vector3(0, 0, -1);
-		card_ml.transform.localScale = new Vector3(1, 1, 1);
+		card_ml.transform.localScale = Vector3.one;
 		
 		card_ml.GetComponentInChildren<UIClicker>().singleClickHandler += OnCardClick;
 
@@ -505,14 +505,14 @@ public class CardBrowser : MonoBehaviour
 			ttop = combodetailtopleft;
 			tbot = combodetailbottomright;
 		}
-		Vector3 toptopleft = MainContainer._instance.mCamera.WorldToScreenPoint(ttop.position);
-		Vector3 bottombottomright = MainContainer._instance.mCamera.WorldToScreenPoint(tbot.position);
-		int x = (int)toptopleft.x;
-		int y = (int)toptopleft.y;
-		int w = (int)(bottombottomright.x - toptopleft.x);
+		Vector3 topLeft = MainContainer._instance.mCamera.WorldToScreenPoint(ttop.position);
+		Vector3 bottomRight = MainContainer._instance.mCamera.WorldToScreenPoint(tbot.position);
+		int x = (int)topLeft.x;
+		int y = (int)topLeft.y;
+		int w = (int)(bottomRight.x - topLeft.x);
 		// Screen y grows upward, so height is top minus bottom. For example, top-left (100, 600)
 		// and bottom-right (400, 350) give (100, 600, 300, 250). Fractions are truncated.
-		int h = (int)(toptopleft.y - bottombottomright.y);
+		int h = (int)(topLeft.y - bottomRight.y);
 		return new Vector4(x, y, w, h);
 	}
 	
@@ -535,7 +535,7 @@ public class CardBrowser : MonoBehaviour
 		if ( FTEProxy.IsStageComplete(0) && !FTEProxy.IsStageComplete(6) && comboCount!=0 && eventHandler != null)
 		{
 			eventHandler("card_stats_fte", null);
-			FPSDisplay.SetTimeout(400, (FPSDisplay.TimeoutDelegate)delegate {
+			FPSDisplay.SetTimeout(400, delegate {
 				cancelAble = true;
 			});
 		}

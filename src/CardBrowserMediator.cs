@@ -210,16 +210,16 @@ public class CardBrowserMediator : ModuleMediator
 				}
 				break;
 			case "fte_ping_hole_mask_object":
-				var un = notification.Body as String;
-				Vector4 xy = innerView.FTEDetailRegion(un);
-				SendNotification("fte_pong_hole_mask_object", xy);
+				var holeMask = notification.Body as String;
+				Vector4 region = innerView.FTEDetailRegion(holeMask);
+				SendNotification("fte_pong_hole_mask_object", region);
 				break;
 			case "fte_ping_hint_object":
 				// A disabled view never answers the ping, so the tutorial gets no position back.
 				if (!innerView.enabled) return;
-				var n = notification.Body as String;
-				GameObject pos = innerView.pingFTEObjext(n);
-				if (pos != null) SendNotification("fte_pong_hint_no_change_pos", pos);
+				var ping = notification.Body as String;
+				GameObject hintObject = innerView.pingFTEObjext(ping);
+				if (hintObject != null) SendNotification("fte_pong_hint_no_change_pos", hintObject);
 
 				break;
 		}
@@ -246,8 +246,8 @@ public class CardBrowserMediator : ModuleMediator
 		{
 			case "animEnd":
 				{
-					var command = ApplicationFacade.Instance.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy;
-					command.ShowModule(false, 1);
+					var moduleStack = ApplicationFacade.Instance.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy;
+					moduleStack.ShowModule(false, 1);
 				}
 				break;
 			case "comboCard":
@@ -268,8 +268,7 @@ public class CardBrowserMediator : ModuleMediator
 				{
 					if (!isActive) return;
 					// The stats hint is only sent once tutorial stage 0 is complete.
-					Boolean complete = FTEProxy.IsStageComplete(0);
-					if (complete)
+					if (FTEProxy.IsStageComplete(0))
 					{
 						SendNotification("fte_command_msg", "fte_command_card_stats");
 					}

@@ -52,14 +52,14 @@ public class CardComboListItem : MonoBehaviour
 			Card c = Instantiate(cardPrefab) as Card;
 			cards.Add(c);
 			c.transform.parent = cardList.transform;	
-			c.transform.localPosition = new Vector3(0, 0, 0);
+			c.transform.localPosition = Vector3.zero;
 			// 0.25 times 1.8 gives 0.45 of the prefab size on both axes.
 			c.transform.localScale = new Vector3(0.25f*1.8f, 0.25f*1.8f, 1.0f);
 			c.clickHandler += OnCardClick;
 			
-			BoxCollider coo = c.gameObject.AddComponent<BoxCollider>();
+			BoxCollider boxCollider = c.gameObject.AddComponent<BoxCollider>();
 			// A click area of 126 by 126 units is added for each card.
-			coo.size = new Vector3(126, 126, 1);
+			boxCollider.size = new Vector3(126, 126, 1);
 
 			// Lets dragging on a card scroll the panel that contains it.
 			c.gameObject.AddComponent<UIDragPanelContents>();
@@ -89,10 +89,10 @@ public class CardComboListItem : MonoBehaviour
 		Card c = sender as Card;
 		
 		// Does nothing when the item has no CardBrowser above it in the hierarchy.
-		CardBrowser layers = NGUITools.FindInParents<CardBrowser>(this.gameObject);
-		if (layers != null)
+		CardBrowser browser = NGUITools.FindInParents<CardBrowser>(this.gameObject);
+		if (browser != null)
 		{
-			layers.OnComboCardClick(c.mData.id);
+			browser.OnComboCardClick(c.mData.id);
 		}
 	}
 }
