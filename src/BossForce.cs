@@ -63,7 +63,7 @@ public class BossForce : BaseForce
 			-250, 
 			-100);
 		
-		aniArmy.transform.localScale = new Vector3(1, 1, 1);
+		aniArmy.transform.localScale = Vector3.one;
 		aniArmy.ani_army_action = ani;
 		
 		
@@ -187,24 +187,24 @@ public class BossForce : BaseForce
 		
 		if (bHurt)
 		{
-			float minRadio = 1.0f;
-			float minMax = minRadio - minScale;
+			float fullRatio = 1.0f;
+			float targetRatio;
 			// Above 10% health the target ratio is 1 - value*0.02; for example, 0.5 health gives
 			// 0.99. At or below 10% it uses minScale.
 			if (null != slider_hp && slider_hp.sliderValue > 0.1)
 			{
-				minMax = minRadio - slider_hp.sliderValue * (1.0f - minScale);
+				targetRatio = fullRatio - slider_hp.sliderValue * (1.0f - minScale);
 			}
 			else
 			{
-				minMax = minScale;
+				targetRatio = minScale;
 			}
 			if (this.tParm < shrinkTime)
 			{
 				// tParm grows at five times real time, so it reaches shrinkTime (1.0) after about
 				// 0.2 seconds. Lerp clamps, so it stops at the target.
 				this.tParm += Time.deltaTime * shrinkSpeed;
-				ota_boss.transform.localScale = curScale * Mathf.Lerp(minRadio, minMax, tParm);
+				ota_boss.transform.localScale = curScale * Mathf.Lerp(fullRatio, targetRatio, tParm);
 			}
 			Debug.Log("Scale:"+ota_boss.transform.localScale);
 		}

@@ -51,10 +51,10 @@ public class PaymentItem : MonoBehaviour
 
 				// The last dot-separated part of the product id names the icon under Payment/. An
 				// id with no dot leaves the icon unchanged.
-				string[] temp = payout.itunes_productid.Split(new char[] { '.' });
-				if (temp.Length > 1)
+				string[] idParts = payout.itunes_productid.Split(new char[] { '.' });
+				if (idParts.Length > 1)
 				{
-						string pic = temp[temp.Length - 1];
+						string pic = idParts[idParts.Length - 1];
 						
 						Utils.SetTexture(this.gemsIcon, "Payment/" + pic);
 				}

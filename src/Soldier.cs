@@ -26,8 +26,8 @@ public class Soldier : MonoBehaviour
 				// destroying it.
 				card = UnityEngine.Object.Instantiate(cardPrefab) as Card;
 				card.transform.parent = go_card.transform;
-				card.transform.localPosition = new Vector3(0, 0, 0);
-				card.transform.localScale = new Vector3(1f, 1f, 1f);
+				card.transform.localPosition = Vector3.zero;
+				card.transform.localScale = Vector3.one;
 		}
 
 		/**
